@@ -44,7 +44,7 @@ public class UIManager : MonoBehaviour
             lives_sprite[3].SetActive(true);
         } else if( lives == 1)
         {
-            lives_sprite[2].SetActive(false);
+            lives_sprite[3].SetActive(false);
             lives_sprite[1].SetActive(true);
         } else if( lives == 0)
         {
