@@ -73,7 +73,8 @@ public class GameTests
         Program.Open(new[] { "E#.P#" }, true);
         Program.Do("start");
         Assert.Contains("player 3,0 ", Program.Do("right 10"));
-        Assert.Contains("player 2,0 ", Program.Do("left 1") + Program.Do("wait 10"));
+        Program.Do("left 1");
+        Assert.Contains("player 2,0 ", Program.Do("wait 10"));
     }
 
     [Fact]
