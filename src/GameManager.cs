@@ -69,10 +69,9 @@ public class GameManager : MonoBehaviour
         // coordinates are used directly as world positions.
         foreach (var pos in floors.cellBounds.allPositionsWithin)
         {
-            Vector3Int localPos = new Vector3Int(pos.x, pos.y, pos.z);
-            if (floors.HasTile(localPos))
+            if (floors.HasTile(pos))
             {
-                Instantiate(coinPrefab, localPos, Quaternion.identity);
+                Instantiate(coinPrefab, pos, Quaternion.identity);
                 coins++;
             }
         }
