@@ -51,16 +51,16 @@ public class Movement : MonoBehaviour
         // Only full raw axis input of +1 or -1 counts, and horizontal wins over vertical.
         if (Mathf.Abs(Input.GetAxisRaw("Horizontal")) == 1)
         {
-            moveCOnt(new Vector3(Input.GetAxisRaw("Horizontal"), 0, 0));
+            moveTarget(new Vector3(Input.GetAxisRaw("Horizontal"), 0, 0));
         }else if (Mathf.Abs(Input.GetAxisRaw("Vertical")) == 1)
         {
-            moveCOnt(new Vector3(0, Input.GetAxisRaw("Vertical"), 0));
+            moveTarget(new Vector3(0, Input.GetAxisRaw("Vertical"), 0));
         }
 
 
     }
 
-    void moveCOnt(Vector3 dir)
+    void moveTarget(Vector3 dir)
     {
         //if there isn't anything in front of the target
         if (!Physics2D.OverlapCircle(target.position + dir, 0.3f, stopMove) )
